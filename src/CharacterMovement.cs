@@ -77,12 +77,7 @@ public class CharacterMovement : MonoBehaviour
 
         if (player.GetButton("throw") && _inventoryItem != null)
         {
-            // Charge can pass maxCharge by at most one frame's deltaTime, because the check runs
-            // before adding.
-            if (charge <= maxCharge)
-            {
-                charge += Time.deltaTime;
-            }
+            charge = Mathf.Min(charge + Time.deltaTime, maxCharge);
             //aim
             aimIndicator.SetActive(true);
 
