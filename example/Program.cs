@@ -123,7 +123,7 @@ public static class Program
 
         Engine engine = Placed("Engine", -3, 2.5f, 1, false).AddComponent<Engine>();
         engine.NeededRepairTools = new[] { eToolType.WD41 };
-        engine.maxHp = engine.currentHp = 100;
+        engine.maxHp = 100;
         engine.damageSpeed = 2;
         engine.repairValue = 25;
         engine.maxParticles = 50;
@@ -131,7 +131,7 @@ public static class Program
 
         Oxygenrecycler recycler = Placed("Oxygenrecycler", 3, 2.5f, 1, false).AddComponent<Oxygenrecycler>();
         recycler.NeededRepairTools = new[] { eToolType.PressureValve };
-        recycler.maxHp = recycler.currentHp = 100;
+        recycler.maxHp = 100;
         recycler.damageSpeed = 4;
         recycler.repairValue = 25;
         recycler.maxParticles = 50;

@@ -184,8 +184,7 @@ public class CharacterMovement : MonoBehaviour
         //pickup one tool
         foreach (ToolBase tool in _toolsInRange)
         {
-            // TryPickupTool(tool) always succeeds, so the first tool in range is always the one
-            // taken.
+            // The first tool in range that no other player holds is the one taken.
             if (TryPickupTool(tool))
             {
                 return true;
@@ -197,7 +196,15 @@ public class CharacterMovement : MonoBehaviour
 
     bool TryPickupTool(ToolBase tool)
     {
-        // Stray tools are not checked, so a tool held by another player can also be taken.
+        // A tool held by another player stays in that player's hands.
+        foreach (CharacterMovement other in FindObjectsOfType<CharacterMovement>())
+        {
+            if (other._inventoryItem == tool)
+            {
+                return false;
+            }
+        }
+
         _inventoryItem = tool;
         _inventoryItem.SetSpriteWithoutOutline();
         if (_inventoryItem.airborn)

@@ -19,9 +19,9 @@ public class Engine : RepairableEntityBase
     }
 
     // Start is called before the first frame update
-    void Start()
+    protected override void Start()
     {
-        
+        base.Start();
     }
 
     // Update is called once per frame

@@ -16,7 +16,7 @@ public class RepairableEntityBase : MonoBehaviour
     Transform BubbleHighlight;
 
     // Start is called before the first frame update
-    void Start()
+    protected virtual void Start()
     {
 
         currentHp = maxHp;

@@ -6,9 +6,9 @@ using UnityEngine;
 public class Waterleak : RepairableEntityBase
 {
     // Start is called before the first frame update
-    void Start()
+    protected override void Start()
     {
-        
+        base.Start();
     }
 
     // Update is called once per frame

@@ -51,7 +51,7 @@ public class ToolTests
     }
 
     [Fact]
-    public void ActionCatchesAnAirborneToolInRange()
+    public void ActionCatchesAnAirborneToolInRangeButLeavesOneAnotherPlayerHolds()
     {
         Game.Start();
         ToolBase tool = Game.TakeTool(Game.Player(0));
@@ -65,6 +65,13 @@ public class ToolTests
         Assert.Same(tool, Game.Player(1)._inventoryItem);
         Assert.False(tool.airborn);
         Assert.True(tool._collider.isTrigger);
+
+        Game.Place(Game.Player(0), 1.5f, 0);
+        Program.Play("");
+        Assert.Contains(tool, Game.Player(0)._toolsInRange);
+        Program.Play("0 Action");
+        Assert.Null(Game.Player(0)._inventoryItem);
+        Assert.Same(tool, Game.Player(1)._inventoryItem);
     }
 
     [Fact]

@@ -139,6 +139,7 @@ public class VesselTests
     {
         Game.Start();
         Engine engine = Game.Find<Engine>();
+        Program.Play("");
         engine.currentHp = 0.05f;
         Program.Play("");
         Program.Play("");
