@@ -237,8 +237,7 @@ public class CharacterMovement : MonoBehaviour
     {
         // Spawned tools are instantiated at the prefab's position; Update then snaps them to the
         // player every frame.
-        var itemInstance = spawnBox.Activate();
-        _inventoryItem = itemInstance;
+        _inventoryItem = spawnBox.Activate();
         _inventoryItem.SetSpriteWithoutOutline();
 
         return true;
